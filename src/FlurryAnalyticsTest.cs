@@ -41,7 +41,7 @@ public class FlurryAnalyticsTest : MonoBehaviour {
 			dic.Add("key0","val0");
 			dic.Add("key1","val1");
 			dic.Add("key2","val2");
-			FlurryAnalytics.Instance().LogTimedEvent("TEST_EVENT_TIMED_" + Application.platform,dic);
+			FlurryAnalytics.Instance().LogTimedEvent("TEST_EVENT_TIMED_WITH_PARAMS_" + Application.platform,dic);
 		}
 		
 		if(GUI.Button(new Rect(20 + _buttonWidth,200,_buttonWidth,_buttonHeight),"End Timed Event"))
