@@ -97,16 +97,16 @@ namespace UnityEngine
 		{
 			get
 			{
-				float m12 = 2 * (y * z - w * x);
-				double ex = Math.Asin(Math.Clamp(-m12, -1, 1)), ey, ez;
-				if (Math.Abs(m12) < 0.99999f)
+				double m12 = 2.0 * (y * z - w * x), m10 = 2.0 * (x * y + w * z), m11 = 1 - 2.0 * (x * x + z * z);
+				double cx = Math.Sqrt(m10 * m10 + m11 * m11), ex = Math.Atan2(-m12, cx), ey, ez;
+				if (cx > 1e-6)
 				{
-					ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-					ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+					ey = Math.Atan2(2.0 * (x * z + w * y), 1 - 2.0 * (x * x + y * y));
+					ez = Math.Atan2(m10, m11);
 				}
 				else
 				{
-					ey = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
+					ey = Math.Atan2(-2.0 * (x * z - w * y), 1 - 2.0 * (y * y + z * z));
 					ez = 0;
 				}
 				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
