@@ -100,15 +100,6 @@ public class CameraTests : EngineTest
 		Assert.Equal(10, screen.z, 3);
 	}
 
-	static void Click(float x, float guiY)
-	{
-		Input.mousePosition = new Vector3(x, Screen.height - guiY, 0);
-		Input.SetMouseButton(0, true);
-		Host.Frame();
-		Input.SetMouseButton(0, false);
-		Host.Frame();
-	}
-
 	[Fact]
 	public void ScaledGuiButtonSwitchesViews()
 	{
