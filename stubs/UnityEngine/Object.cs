@@ -64,14 +64,16 @@ namespace UnityEngine
 		// Sends the lifecycle messages down the hierarchy when it comes to be, or stops being, active.
 		internal void Activate(bool now)
 		{
-			if (!active) return;
 			foreach (Component c in components.ToArray())
 			{
 				if (now) Host.Awaken(c);
 				else if (c is Behaviour b && b.enabled) b.OnDisabled();
 			}
 			if (!now) Host.routines.RemoveAll(r => r.owner.gameObject == this);
-			foreach (Transform child in transform.children.ToArray()) child.gameObject.Activate(now);
+			foreach (Transform child in transform.children.ToArray())
+			{
+				if (child.gameObject.active) child.gameObject.Activate(now);
+			}
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
