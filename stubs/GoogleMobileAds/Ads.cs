@@ -7,17 +7,11 @@ namespace GoogleMobileAds.Api
 {
 	public class AdRequest
 	{
-		public bool tagForChildDirectedTreatment;
-
+		// The blank test ads are for children already.
 		public class Builder
 		{
-			readonly AdRequest request = new AdRequest();
-			public Builder TagForChildDirectedTreatment(bool tagForChildDirectedTreatment)
-			{
-				request.tagForChildDirectedTreatment = tagForChildDirectedTreatment;
-				return this;
-			}
-			public AdRequest Build() => request;
+			public Builder TagForChildDirectedTreatment(bool tagForChildDirectedTreatment) => this;
+			public AdRequest Build() => new AdRequest();
 		}
 	}
 
@@ -26,7 +20,7 @@ namespace GoogleMobileAds.Api
 		public static readonly AdSize SmartBanner = new AdSize();
 	}
 
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Top }
 
 	public class InterstitialAd
 	{

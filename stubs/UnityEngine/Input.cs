@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
@@ -54,7 +53,7 @@ namespace UnityEngine
 			Touch[] before = touches;
 			touches = fingers.Select((p, i) =>
 			{
-				Touch t = new Touch { fingerId = i, position = p, phase = TouchPhase.Began };
+				Touch t = new Touch { position = p, phase = TouchPhase.Began };
 				if (i < before.Length)
 				{
 					t.deltaPosition = p - before[i].position;

@@ -1,7 +1,6 @@
 // Stand-in of the Unity engine, not Unity itself: the value types and math the scripts use,
 // computed as Unity documents them.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -40,8 +39,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
 		public override int GetHashCode() => (x, y, z).GetHashCode();
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -201,7 +198,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public Vector2 center => new Vector2(x + width / 2, y + height / 2);
 		public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 	}
 
@@ -230,12 +226,12 @@ namespace UnityEngine
 		public static int Range(int min, int max) => min < max ? random.Next(min, max) : min;
 	}
 
-	public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape = 27 }
+	public enum TouchPhase { Began, Moved, Stationary }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum ForceMode { Force = 0, Impulse = 1 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }

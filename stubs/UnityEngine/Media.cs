@@ -39,11 +39,9 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		List<AnimationState> states = new List<AnimationState>();
 
 		public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
-		public bool isPlaying => states.Any(s => s.enabled);
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
 
 		public void AddClip(AnimationClip clip, string newName) =>
@@ -61,7 +59,7 @@ namespace UnityEngine
 
 		internal override void OnEnabled()
 		{
-			if (playAutomatically && clip != null) Play(clip.name);
+			if (clip != null) Play(clip.name);
 		}
 
 		internal override Component Clone()
@@ -186,10 +184,7 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-	}
+	public class SpriteRenderer : Renderer { }
 
 	public class Texture : Object
 	{
@@ -209,8 +204,7 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
 	}
 
 	/// <summary>Downloads an http(s) address, or reads a file:// one from disk.</summary>
@@ -218,11 +212,9 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> download;
-		public readonly string url;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			download = Fetch(url);
 		}
 

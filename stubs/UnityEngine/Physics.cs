@@ -22,15 +22,14 @@ namespace UnityEngine
 		}
 	}
 
-	// An axis-aligned box: its center and size scale with the object.
+	// An axis-aligned box round the object's position; its size scales with the object.
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		internal (Vector3 min, Vector3 max) Box()
 		{
-			Vector3 c = transform.TransformPoint(center), s = Vector3.Scale(size, transform.lossyScale) / 2;
+			Vector3 c = transform.position, s = Vector3.Scale(size, transform.lossyScale) / 2;
 			s = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
 			return (c - s, c + s);
 		}
@@ -40,12 +39,11 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 offset;
 		public Vector2 size = new Vector2(1, 1);
 
 		internal bool Contains(Vector2 p)
 		{
-			Vector3 scale = transform.lossyScale, c = transform.position + (Vector3)offset;
+			Vector3 scale = transform.lossyScale, c = transform.position;
 			return Math.Abs(p.x - c.x) <= Math.Abs(size.x * scale.x) / 2 && Math.Abs(p.y - c.y) <= Math.Abs(size.y * scale.y) / 2;
 		}
 	}
@@ -53,14 +51,11 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1;
 		public bool isKinematic, freezeRotation;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 
-		Vector3 Change(Vector3 f, ForceMode mode) =>
-			mode == ForceMode.Force ? f * Time.fixedDeltaTime / mass :
-			mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime :
-			mode == ForceMode.Impulse ? f / mass : f;
+		// A body of unit mass: a force acts for one physics step, an impulse at once.
+		Vector3 Change(Vector3 f, ForceMode mode) => mode == ForceMode.Force ? f * Time.fixedDeltaTime : f;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
@@ -96,14 +91,11 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform => collider.transform;
 	}
 
@@ -143,7 +135,7 @@ namespace UnityEngine
 				if (!missed && enter < nearest)
 				{
 					nearest = enter;
-					hitInfo = new RaycastHit { collider = box, distance = enter, point = ray.origin + ray.direction * enter };
+					hitInfo = new RaycastHit { collider = box };
 				}
 			}
 			return hitInfo.collider != null;
