@@ -21,7 +21,7 @@ namespace UnityEngine
 		public float length;
 		public WrapMode wrapMode;
 		readonly List<AnimationEvent> clipEvents = new List<AnimationEvent>();
-		public AnimationEvent[] events => clipEvents.ToArray();
+		internal AnimationEvent[] events => clipEvents.ToArray();
 		public void AddEvent(AnimationEvent evt) => clipEvents.Add(evt);
 	}
 

@@ -193,7 +193,7 @@ namespace UnityEngine
 		public Quaternion localRotation { get => localRot; set => localRot = value; }
 		public Vector3 localScale { get => localSc; set => localSc = value; }
 		public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
-		public Vector3 lossyScale => parentTransform == null ? localSc : Vector3.Scale(parentTransform.lossyScale, localSc);
+		internal Vector3 lossyScale => parentTransform == null ? localSc : Vector3.Scale(parentTransform.lossyScale, localSc);
 
 		public Vector3 position
 		{
@@ -229,8 +229,8 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
-		public Vector3 InverseTransformPoint(Vector3 p) => Divide(Quaternion.Inverse(rotation) * (p - position), lossyScale);
+		internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+		internal Vector3 InverseTransformPoint(Vector3 p) => Divide(Quaternion.Inverse(rotation) * (p - position), lossyScale);
 		static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(a.x / b.x, a.y / b.y, a.z / b.z);
 
 		public int childCount => children.Count;

@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class Collider : Behaviour
 	{
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
@@ -146,7 +146,7 @@ namespace UnityEngine
 		// Moves the bodies, then tells the boxes that start or stop overlapping.
 		internal static void Step(float dt)
 		{
-			foreach (Rigidbody body in Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToArray())
+			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
 			{
 				if (body.isKinematic) continue;
 				body.transform.position += body.velocity * dt;
@@ -219,9 +219,8 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60;
 		public bool orthographic;
-		public float orthographicSize = 5;
-		public float nearClipPlane = 0.3f;
-		public float aspect => (float)Screen.width / Screen.height;
+		const float orthographicSize = 5, nearClipPlane = 0.3f;
+		float aspect => (float)Screen.width / Screen.height;
 
 		/// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
 		public static Camera main => Host.Live<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
