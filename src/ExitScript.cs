@@ -126,6 +126,7 @@ public class ExitScript: MonoBehaviour {
 		{
 			PlayingSouns [i].UnPause ();
 		}
+		PlayingSouns.Clear();
 		UIPanel.SetActive(true);
 		exitPanel.SetActive(false);
 		ResumePanel.SetActive(false);
@@ -163,6 +164,7 @@ public class ExitScript: MonoBehaviour {
 		{
 			PlayingSouns[i].UnPause();
 		}
+		PlayingSouns.Clear();
 		UIPanel.SetActive(true);
 		exitPanel.SetActive(false);
 		ResumePanel.SetActive(false);

@@ -126,6 +126,11 @@ public class AdsTests : EngineTest
 		Assert.True(ui.activeSelf && !resume.activeSelf);
 		Host.Frame();
 		Assert.Equal(1, Time.timeScale);
+		// A sound that other code pauses after Resume stays paused through the next pause.
+		playing.Pause();
+		Host.LoseFocus();
+		exit.Resume();
+		Assert.False(playing.isPlaying);
 	}
 
 	[Fact]
