@@ -13,12 +13,12 @@ public class CreateLuggage : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// The luggage's starting local positions are captured once and become the fixed set of
+		// The luggage's starting world positions are captured once and become the fixed set of
 		// slots that Generate shuffles among.
 		PosArray = new Vector3[AllLuggage.childCount];
 		for(int i=0;i<AllLuggage.childCount;i++)
 		{
-			PosArray[i] = AllLuggage.GetChild(i).localPosition;	
+			PosArray[i] = AllLuggage.GetChild(i).position;	
 		}
 		randomNumbers = new int[PosArray.Length];
 		numbers = new List<int> (PosArray.Length);

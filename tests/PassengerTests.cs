@@ -100,7 +100,7 @@ public class PassengerTests : EngineTest
 	[Fact]
 	public void GenerateShufflesLuggageAndResetsCameras()
 	{
-		GameObject all = Ride.Make("AllLuggage", Vector3.zero);
+		GameObject all = Ride.Make("AllLuggage", new Vector3(905, 22, 1378));
 		for (int i = 0; i < 5; i++) Ride.Make("Bag" + i, new Vector3(i, 0, 0), all).AddComponent<Rigidbody>();
 		CreateLuggage create = ride.tracks.AddComponent<CreateLuggage>();
 		create.AllLuggage = all.transform;
@@ -112,7 +112,7 @@ public class PassengerTests : EngineTest
 		Host.Frame();
 		Random.InitState(1);
 		ride.tracks.SendMessage("Generate");
-		float[] xs = Enumerable.Range(0, 5).Select(i => all.transform.GetChild(i).position.x).ToArray();
+		float[] xs = Enumerable.Range(0, 5).Select(i => all.transform.GetChild(i).localPosition.x).ToArray();
 		Assert.Equal(new float[] { 0, 1, 2, 3, 4 }, xs.OrderBy(x => x));
 		Assert.NotEqual(new float[] { 0, 1, 2, 3, 4 }, xs);
 		Assert.True(ride.stopCams[3].transform.position == new Vector3(493, 33.8f, 950.8f));
