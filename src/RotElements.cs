@@ -29,7 +29,7 @@ public class RotElements : MonoBehaviour {
 		}
 		else if(transform.tag == "Ring")
 		{
-			newRot = Quaternion.Euler(270,transform.rotation.y,transform.rotation.z);
+			newRot = Quaternion.Euler(270,transform.eulerAngles.y,transform.eulerAngles.z);
 		}
 	}
 	/// <summary>

@@ -165,8 +165,9 @@ public class SceneryTests : EngineTest
 	{
 		events.rainbowParent = Turning("Rainbow", "Rainbow", 4);
 		events.ringParent = Turning("Rings", "Ring", 11);
-		Host.Frame();
 		Transform arc = events.rainbowParent.transform.GetChild(1), ring = events.ringParent.transform.GetChild(4);
+		ring.rotation = Quaternion.Euler(0, 35, 0);
+		Host.Frame();
 		tracks.SendMessage("RainbowRot2");
 		tracks.SendMessage("RingRot5");
 		Assert.True(arc.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
@@ -176,14 +177,14 @@ public class SceneryTests : EngineTest
 		Host.Run(2.5f);
 		Assert.True(arc.rotation == Quaternion.Euler(0, 90, 0));
 		Assert.False(arc.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
-		Assert.True(ring.rotation == Quaternion.Euler(270, 0, 0));
+		Assert.True(ring.rotation == Quaternion.Euler(270, 35, 0));
 		Assert.True(ring.GetComponent<AudioSource>().isPlaying);
 		Assert.True(events.ringParent.transform.GetChild(3).rotation == Quaternion.identity);
 
 		tracks.SendMessage("ResetRainbow");
 		tracks.SendMessage("ResetRing");
 		Host.Run(3);
-		Assert.True(arc.rotation == Quaternion.identity && ring.rotation == Quaternion.identity);
+		Assert.True(arc.rotation == Quaternion.identity && ring.rotation == Quaternion.Euler(0, 35, 0));
 	}
 
 	[Fact]
