@@ -224,7 +224,7 @@ namespace UnityEngine
 			return await client.GetByteArrayAsync(url);
 		}
 
-		public bool isDone => download.IsCompleted;
+		internal bool isDone => download.IsCompleted;
 		public string error => download.IsFaulted ? download.Exception.InnerException.Message : null;
 		public byte[] bytes => download.IsCompletedSuccessfully ? download.Result : new byte[0];
 		public string text => Encoding.UTF8.GetString(bytes);

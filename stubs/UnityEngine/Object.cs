@@ -209,7 +209,7 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 up => rotation * Vector3.up;
-		public Vector3 forward => rotation * Vector3.forward;
+		internal Vector3 forward => rotation * Vector3.forward;
 
 		// Keeps the world pose.
 		public Transform parent
