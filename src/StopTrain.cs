@@ -72,6 +72,7 @@ public class StopTrain : MonoBehaviour {
 
 	//stop function at station entrance
 	void Stop(){
+		EngineSound.pitch = 0;
 		EngineSound.Pause ();
 		
 		GetComponent<Animation>()[GetComponent<Animation>().clip.name].speed = 0f;

@@ -85,6 +85,11 @@ public class RideTests : EngineTest
 		Assert.True(ride.speed.Play);
 		Host.Frame();
 		Assert.True(ride.levercam.activeSelf);
+
+		ride.Drag(290);
+		Assert.Equal(0.2f, ride.trainSpeed);
+		Assert.Equal(1.0f, ride.speed.EngineSound.pitch);
+		Assert.True(ride.speed.EngineSound.isPlaying);
 	}
 
 	[Fact]
