@@ -207,7 +207,7 @@ public class speed : MonoBehaviour {
 		Debug.Log ("stop func");
 		ChangeSpeed (0.2f,0f,0.5f, 15);
 
-		// ChangeSpeed has just turned cam1 on, so this must come after it or the outside view
+		// ChangeSpeed may have just turned cam1 on, so this must come after it or the outside view
 		// would stay up over the stop camera.
 		cam1.SetActive(false);
 		cam1.GetComponent<MouseRotating>().canleverRot = true;
@@ -295,11 +295,11 @@ public class speed : MonoBehaviour {
 		stopfunc ();
 	}
 	/// <summary>
-	/// Any speed change also forces the outside camera on, hides all stop cameras and clears
-	/// stoppoint, so changing speed always leaves a station view.
+	/// Any speed change also turns the outside camera on unless the inside view shows, hides all
+	/// stop cameras and clears stoppoint, so changing speed always leaves a station view.
 	/// </summary>
 	void ChangeSpeed(float trainspeed, float boiler, float wheelspeed, float emmrate){
-		cam1.SetActive (true);
+		cam1.SetActive (!outview);
 		cam2stop1.SetActive (false);
 		cam2stop2.SetActive (false);
 		cam2stop3.SetActive (false);

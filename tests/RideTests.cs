@@ -139,6 +139,10 @@ public class RideTests : EngineTest
 		Assert.False(ride.cam1.activeSelf);
 		Assert.True(ride.insideCam.activeSelf);
 		Assert.Same(ride.viewPressed, ride.viewbtn.GetComponent<UnityEngine.UI.Image>().sprite);
+		ride.Drag(340);
+		Assert.Equal(0.6f, ride.trainSpeed);
+		Assert.False(ride.cam1.activeSelf);
+		Assert.True(ride.insideCam.activeSelf);
 		ride.speed.ViewBtn();
 		Assert.True(ride.cam1.activeSelf);
 		Assert.False(ride.insideCam.activeSelf);
