@@ -69,9 +69,9 @@ public class Passenger3 : MonoBehaviour
                 {
                     transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(0, 0, 0), 250 * Time.deltaTime);
                 }
-                // A rotation of 0 is also the spawn-independent end state; the passenger is
-                // parented to the carriage so it rides along with it.
-                if (transform.rotation == Quaternion.Euler(0, 0, 0))
+                // A rotation of 0 once the first waypoint is reached is the end state; the
+                // passenger is parented to the carriage so it rides along with it.
+                if (trans1 && transform.rotation == Quaternion.Euler(0, 0, 0))
                 {
                     transform.parent = PassBogie;
                     GetComponent<Animation>().Play("Idle", PlayMode.StopSameLayer);

@@ -54,7 +54,7 @@ public class Passenger4 : MonoBehaviour
                     // only through Unity's approximate quaternion equality.
                     transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, 0, 0), 5.0f * Time.deltaTime);
                 }
-                if (transform.rotation == Quaternion.Euler(0, 0, 0))
+                if (trans1 && transform.rotation == Quaternion.Euler(0, 0, 0))
                 {
                     transform.parent = PassBogie;
                     GetComponent<Animation>().Play("Idle", PlayMode.StopSameLayer);

@@ -68,6 +68,18 @@ public class PassengerTests : EngineTest
 	}
 
 	[Theory]
+	[InlineData(3, 545.69f, 933.21f)]
+	[InlineData(4, 554.85f, 954.77f)]
+	public void PassengerSpawnedFacingForwardStillWalksToItsSeat(int n, float x, float z)
+	{
+		GameObject passenger = Spawn(n);
+		passenger.transform.rotation = Quaternion.identity;
+		Board(passenger, 2);
+		Assert.Equal(x, passenger.transform.position.x, 2);
+		Assert.Equal(z, passenger.transform.position.z, 2);
+	}
+
+	[Theory]
 	[InlineData(1, 1, 546, 946)]
 	[InlineData(2, 1, 554, 946)]
 	[InlineData(3, 2, 1915, 598)]
