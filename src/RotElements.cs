@@ -53,6 +53,7 @@ public class RotElements : MonoBehaviour {
 		{
 			particleWalaGm.GetComponent<ParticleSystem>().Stop();
 		}
+		StartRot = false;
 		StopRot = true;
 	}
 

@@ -185,6 +185,13 @@ public class SceneryTests : EngineTest
 		tracks.SendMessage("ResetRing");
 		Host.Run(3);
 		Assert.True(arc.rotation == Quaternion.identity && ring.rotation == Quaternion.Euler(0, 35, 0));
+
+		// A reset halfway through the turn takes the arc back.
+		tracks.SendMessage("RainbowRot2");
+		Host.Run(0.5f);
+		tracks.SendMessage("ResetRainbow");
+		Host.Run(1);
+		Assert.True(arc.rotation == Quaternion.identity);
 	}
 
 	[Fact]
