@@ -275,7 +275,8 @@ public class SceneryTests : EngineTest
 		Host.Frame();
 		Assert.Equal(Vector3.zero, piece.velocity);
 		Input.SetMouseButton(0, true);
-		Host.Frame();
+		// A slow frame holds several physics steps; the press still pushes once.
+		Host.Frame(0.05f);
 		Assert.True(piece.velocity.y > 0);
 		Assert.Equal(10, tile.velocity.y, 3);
 	}
