@@ -7,8 +7,13 @@ public class FlurryAnalyticsTest : MonoBehaviour {
 	/// Three buttons share the shorter screen side minus 40 px of gaps; a 640 px side gives (640 -
 	/// 40) / 3 = 200 px each.
 	/// </summary>
-	private float _buttonWidth = (Mathf.Min(Screen.height, Screen.width) - 40.0f) / 3.0f;
+	private float _buttonWidth;
 	private float _buttonHeight = 60.0f;
+	
+	void Start()
+	{
+		_buttonWidth = (Mathf.Min(Screen.height, Screen.width) - 40.0f) / 3.0f;
+	}
 	
 	
 	private void OnGUI() 

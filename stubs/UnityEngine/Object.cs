@@ -84,7 +84,9 @@ namespace UnityEngine
 			{
 				if (!components.Any(c => r.m_Type0.IsInstanceOfType(c))) Attach((Component)Activator.CreateInstance(r.m_Type0));
 			}
-			T component = new T();
+			Host.constructing = true;
+			T component;
+			try { component = new T(); } finally { Host.constructing = false; }
 			Attach(component);
 			return component;
 		}
