@@ -80,7 +80,8 @@ public class AdmobAdsDisplaying : MonoBehaviour
         string adUnitId = "unexpected_platform";
 #endif
 
-        // Initialize an InterstitialAd.
+        // Initialize an InterstitialAd, releasing the one it replaces.
+        if (interstitial != null) interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitId);
 
         // Called when an ad request has successfully loaded.

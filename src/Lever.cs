@@ -31,8 +31,8 @@ public class Lever : MonoBehaviour {
 
 		   // On release the lever snaps to four notches: below 19 goes to 0, 19–42 to 37, 42–67 to
 		   // 65, and 67 or more to 86. eulerAngles.z is reported in 0–360, so a small negative
-		   // tilt reads near 360 and lands on 86.
-		   if(transform.eulerAngles.z<19 && transform.eulerAngles.z>=0)
+		   // tilt reads near 360 and also goes to 0.
+		   if(transform.eulerAngles.z<19 || transform.eulerAngles.z>=180)
 		   {
 				transform.eulerAngles = new Vector3(0,0,0);	
 		   }

@@ -46,6 +46,8 @@ namespace GoogleMobileAds.Api
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			OnAdClosed?.Invoke(this, EventArgs.Empty);
 		}
+
+		public void Destroy() => loaded = false;
 	}
 
 	public class BannerView
