@@ -18,9 +18,9 @@ public class Lever : MonoBehaviour {
 				// Only a hit on the meter500 collider turns the lever; other hits are ignored.
 				if (hit.collider.name == "meter500")
 				 {
-					Vector3 diff = levercam.ScreenToWorldPoint (Input.mousePosition);
-					Vector3 abc = new Vector3 (0, 0, diff.y);
-					rot = Quaternion.LookRotation (-abc, (diff - transform.position));
+					Vector3 targetPos = levercam.ScreenToWorldPoint (Input.mousePosition);
+					Vector3 fPos = new Vector3 (0, 0, targetPos.y);
+					rot = Quaternion.LookRotation (-fPos, (targetPos - transform.position));
 					transform.rotation = rot;
 				}
 			}

@@ -107,11 +107,11 @@ public class speed : MonoBehaviour {
 		if (cam1.GetComponent<MouseRotating> ().canleverRot) {		
 			// Dragging only counts at timeScale 1, so a paused game cannot move the lever.
 			if (Input.GetMouseButton (0) && Play && Time.timeScale == 1) {				
-				Ray raydemo = levercam.ScreenPointToRay(Input.mousePosition);
-				RaycastHit2D hitdemo = Physics2D.Raycast( raydemo.origin, Vector2.zero);
+				Ray leverRay = levercam.ScreenPointToRay(Input.mousePosition);
+				RaycastHit2D leverHit = Physics2D.Raycast( leverRay.origin, Vector2.zero);
 				// Only a 2D collider named exactly "meter500" moves the lever; renaming it in the
 				// scene silently disables speed control.
-				if( hitdemo.collider != null && hitdemo.collider.name == "meter500" )
+				if( leverHit.collider != null && leverHit.collider.name == "meter500" )
 				{
 					if(cam1.GetComponent<MouseRotating>().isFirstTime)
 					{
