@@ -57,10 +57,10 @@ public class ViewAnimation : MonoBehaviour {
 	/// 180x180 button at y 468 becomes 360x360 at y 936.
 	/// </summary>
 	Rect findRect ( float actualX, float actualY, float actualWidth, float actualHeight ) {
-		float x = (float)Screen.width * actualWidth / originalWidth;
-		float y = (float)Screen.height * actualHeight / originalHeight;
-		float x1 = (float)Screen.width * actualX / originalWidth;
-		float y1 = (float)Screen.height * actualY / originalHeight;
-		return new Rect( x1, y1, x, y );
+		float width = Screen.width * actualWidth / originalWidth;
+		float height = Screen.height * actualHeight / originalHeight;
+		float x = Screen.width * actualX / originalWidth;
+		float y = Screen.height * actualY / originalHeight;
+		return new Rect( x, y, width, height );
 	}
 }
