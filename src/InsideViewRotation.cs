@@ -18,8 +18,7 @@ public class InsideViewRotation : MonoBehaviour {
 		    rotx += Input.GetAxis ("Mouse X") * -xSpeed * Time.deltaTime;
 	        rotx = ClampAngle(rotx, -85f, 85f);
 			// Only the local Z axis rotates, so the view rolls and never pans.
-			Quaternion Camerarot2 = Quaternion.Euler(0f, 0f, rotx);
-		    transform.localRotation = Camerarot2;
+		    transform.localRotation = Quaternion.Euler(0f, 0f, rotx);
 		    }  
 	
       }

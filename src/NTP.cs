@@ -16,10 +16,9 @@ public class NTP : MonoBehaviour {
 	{
 
 		// Depth and screen height are kept; only screen x moves, to an inset from the right edge.
-		float width = Screen.width - (spritetexture.width * offset / size);  
-		Vector3 temp = cam.WorldToScreenPoint (transform.position);
-		Vector3 temp1 = cam.ScreenToWorldPoint (new Vector3 (width, temp.y, temp.z));
-		transform.position = temp1;
+		float screenX = Screen.width - (spritetexture.width * offset / size);  
+		Vector3 screenPos = cam.WorldToScreenPoint (transform.position);
+		transform.position = cam.ScreenToWorldPoint (new Vector3 (screenX, screenPos.y, screenPos.z));
 
 
 	}
