@@ -29,6 +29,6 @@ public class PromoGames : MonoBehaviour
 	
 	public void NaigateToLink () 
 	{
-		Application.OpenURL(promolinkAndroid[promogameno].ToString());
+		Application.OpenURL(promolinkAndroid[promogameno]);
 	}
 }

@@ -41,7 +41,7 @@ public class SpawnPassenger : MonoBehaviour
         }
         if (firstround)
         {
-            if (GameObject.FindGameObjectWithTag("Passenger" + 1) == null)
+            if (GameObject.FindGameObjectWithTag("Passenger1") == null)
             {
                 // Random.Range with int bounds excludes the upper bound, so any index of
                 // Characters can be picked; an empty array throws.
@@ -49,7 +49,7 @@ public class SpawnPassenger : MonoBehaviour
                 passenger.tag = "Passenger1";
                 passenger.AddComponent<passengerwalk>();
             }
-            if (GameObject.FindGameObjectWithTag("Passenger" + 3) == null)
+            if (GameObject.FindGameObjectWithTag("Passenger3") == null)
             {
                 GameObject passenger = Instantiate(Characters[Random.Range(0, Characters.Length)], Pass3Pos, Quaternion.Euler(Pass3Rot));
                 passenger.tag = "Passenger3";
@@ -62,13 +62,13 @@ public class SpawnPassenger : MonoBehaviour
 
         else if (!firstround)
         {
-            if (GameObject.FindGameObjectWithTag("Passenger" + 2) == null)
+            if (GameObject.FindGameObjectWithTag("Passenger2") == null)
             {
                 GameObject passenger = Instantiate(Characters[Random.Range(0, Characters.Length)], Pass2Pos, Quaternion.Euler(Pass2Rot));
                 passenger.tag = "Passenger2";
                 passenger.AddComponent<Passenger2>();
             }
-            if (GameObject.FindGameObjectWithTag("Passenger" + 4) == null)
+            if (GameObject.FindGameObjectWithTag("Passenger4") == null)
             {
                 GameObject passenger = Instantiate(Characters[Random.Range(0, Characters.Length)], Pass4Pos, Quaternion.Euler(Pass4Rot));
                 passenger.tag = "Passenger4";
