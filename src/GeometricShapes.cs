@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GeometricShapes : MonoBehaviour {
 	private GameObject ShapeToScale;
-	private Vector3 Shapetrans;
+	private Vector3 OrigScale;
 	private Vector3 NewScale;
 	public bool StartScale;
 	
@@ -14,7 +14,7 @@ public class GeometricShapes : MonoBehaviour {
 	/// </summary>
 	public void InScale(GameObject Shape,float amtToscale)
 	{
-		Shapetrans = Shape.transform.localScale;
+		OrigScale = Shape.transform.localScale;
 		ShapeToScale = Shape;
 		NewScale = new Vector3(amtToscale,amtToscale,amtToscale);
 		StartScale = true;
@@ -31,7 +31,7 @@ public class GeometricShapes : MonoBehaviour {
 			}
 			else
 			{
-				ShapeToScale.transform.localScale = Vector3.Lerp(ShapeToScale.transform.localScale,Shapetrans,TrainSpeedAnimation[TrainSpeedAnimation.clip.name].speed*5f*Time.deltaTime);
+				ShapeToScale.transform.localScale = Vector3.Lerp(ShapeToScale.transform.localScale,OrigScale,TrainSpeedAnimation[TrainSpeedAnimation.clip.name].speed*5f*Time.deltaTime);
 			}
 		}
 	}

@@ -47,23 +47,23 @@ public class rotcam : MonoBehaviour
         switch (transform.GetComponent<StopTrain>().slowpoint)
         {
             case 1:
-                StartCoroutine(rotwait1(1, 1f));
+                StartCoroutine(rotwait(1, 1f));
                 break;
             case 2:
-                StartCoroutine(rotwait1(2, 1f));
+                StartCoroutine(rotwait(2, 1f));
                 break;
             case 3:
-                StartCoroutine(rotwait1(3, 1f));
+                StartCoroutine(rotwait(3, 1f));
                 break;
             case 4:
-                StartCoroutine(rotwait1(4, 1f));
+                StartCoroutine(rotwait(4, 1f));
                 break;
          }
     }
     /// <summary>
     /// Delays the camera switch by t seconds; several pending calls apply in the order they finish.
     /// </summary>
-    IEnumerator rotwait1(int rot, float t)
+    IEnumerator rotwait(int rot, float t)
     {
         yield return new WaitForSeconds(t);
         rotvalue = rot;
