@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Public methods here have no callers in this code; they are reached by name, so renaming one
+/// The methods here have no callers in this code; they are reached by name, so renaming one
 /// breaks any animation event or message that calls it.
 /// </summary>
 public class AnimationEvents : MonoBehaviour
